@@ -315,7 +315,7 @@ namespace YakitoriAudioConverter
 				toolTip1.SetToolTip(labelOutputFolder, message);
 
 				// 実際の出力フォルダパスを設定
-				AppOptions.outputFolder									= cbOutputFolder.Text.RemoveLastDirChar();
+				AppOptions.outputFolder									= BxPath.RemoveLastDirChar(cbOutputFolder.Text);
 				m_invalidOutputFolder									= false;
 			}
 

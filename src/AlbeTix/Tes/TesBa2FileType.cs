@@ -1,0 +1,9 @@
+namespace AlbeTix.Tes
+{
+	public enum TesBa2FileType
+	{
+		None,
+		GNRL,
+		DX10,
+	}
+}
