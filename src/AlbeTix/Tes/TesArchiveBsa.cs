@@ -104,11 +104,12 @@ namespace AlbeTix.Tes
 				}
 				var rec = recs[i];
 				long fileSize = rec.Size;
-				if (rec.IsCompressed && resolveFileSize)
+				if (resolveFileSize && (rec.IsCompressed || m_embedNames))
 				{
 					var pos = stream.Position;
-					stream.Position = rec.Offset + EmbeddedNameLength(reader, rec);
-					fileSize = reader.ReadUInt32();
+					var nameLength = EmbeddedNameLength(reader, rec);
+					stream.Position = rec.Offset + nameLength;
+					fileSize = rec.IsCompressed ? reader.ReadUInt32() : rec.Size - nameLength;
 					stream.Position = pos;
 				}
 				AddEntry(folders[i], ReadName(nameBytes.ToArray()), fileSize, rec);
