@@ -21,6 +21,8 @@ namespace YakitoriAudioConverter.Tests
 
         public ConversionTests()
         {
+            // Tools are started by name from the app folder, the program's current folder.
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(typeof(AudConvConfig).Assembly.Location));
             // As AppOptions.LoadAudioConfig finds the config files.
             m_config = new AudConvConfig();
             m_config.LoadConfig(AlbeTixDataFile.GetDataFileList(@"YakitoriAudioConverter_AudioConv_.+_Config\.txt", "Res"));
