@@ -16,14 +16,7 @@ namespace AlbeTix.Tes
 
 		public override void LoadHeader(Stream stream, bool resolveFileSize = true)
 		{
-			Clear();
-			var reader = new BinaryReader(stream);
-
-			var signature = reader.ReadUInt32();
-			if (signature != FileSignature)
-			{
-				throw new TesException(TesExpMsg.BsaBadHeader, signature);
-			}
+			var reader = BeginLoad(stream, FileSignature);
 			m_header = new TesArchiveBa2HeaderRec();
 			m_header.Signature = "BTDX";
 			m_header.Version = reader.ReadUInt32();

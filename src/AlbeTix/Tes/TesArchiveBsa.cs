@@ -33,14 +33,7 @@ namespace AlbeTix.Tes
 
 		public override void LoadHeader(Stream stream, bool resolveFileSize = true)
 		{
-			Clear();
-			var reader = new BinaryReader(stream);
-
-			var signature = reader.ReadUInt32();
-			if (signature != FileSignature)
-			{
-				throw new TesException(TesExpMsg.BsaBadHeader, signature);
-			}
+			var reader = BeginLoad(stream, FileSignature);
 			m_version = reader.ReadUInt32();
 			if (m_version < 103 || m_version > 105)
 			{

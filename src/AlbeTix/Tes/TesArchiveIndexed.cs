@@ -18,11 +18,22 @@ namespace AlbeTix.Tes
 
 		protected abstract byte[] ReadData(Stream stream, TRec rec, int desiredLength);
 
-		protected void Clear()
+		/// <summary>
+		/// Forgets the entries loaded before and checks the signature at the start of the stream.
+		/// </summary>
+		protected BinaryReader BeginLoad(Stream stream, uint fileSignature)
 		{
 			Loaded = false;
 			m_infos.Clear();
 			m_recs.Clear();
+
+			var reader = new BinaryReader(stream);
+			var signature = reader.ReadUInt32();
+			if (signature != fileSignature)
+			{
+				throw new TesException(TesExpMsg.BsaBadHeader, signature);
+			}
+			return reader;
 		}
 
 		protected string ReadName(byte[] bytes)
