@@ -111,8 +111,8 @@ namespace AlbeTix.Tes
 		}
 
 		/// <summary>
-		/// Length of the "length byte + full path" block before the data; the reader is left at
-		/// the data after it.
+		/// Length of the "length byte + full path" block before an entry's data; 0 when the
+		/// archive embeds no names.
 		/// </summary>
 		int EmbeddedNameLength(BinaryReader reader, FileRec rec)
 		{
