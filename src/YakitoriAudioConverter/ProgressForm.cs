@@ -84,9 +84,7 @@ namespace YakitoriAudioConverter {
                 }
             }
 
-            // Percentage is read from the bar before it is set below, so it trails the count by
-            // one step.
-            var progress = (double)(progressBar1.Value - progressBar1.Minimum)
+            var progress = (double)(m_progress - progressBar1.Minimum)
                 / (progressBar1.Maximum - progressBar1.Minimum);
             string msg = Trns.GetFormat("$ProgressForm.Processing,Processing...   {0}/{1} ({2:P0})",
                 m_progress, progressBar1.Maximum, progress);
