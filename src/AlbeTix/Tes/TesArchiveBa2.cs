@@ -95,7 +95,7 @@ namespace AlbeTix.Tes
 			stream.Position = rec.Offset;
 			if (!rec.IsCompressed)
 			{
-				return ReadExactly(reader, (desiredLength > 0 && desiredLength < rec.Size) ? desiredLength : (int)rec.Size);
+				return ReadExactly(reader, WantedLength((int)rec.Size, desiredLength));
 			}
 			return Inflate(new MemoryStream(ReadExactly(reader, (int)rec.PackedSize)), (int)rec.Size, desiredLength);
 		}

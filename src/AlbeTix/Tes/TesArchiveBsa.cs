@@ -133,7 +133,7 @@ namespace AlbeTix.Tes
 
 			if (!rec.IsCompressed)
 			{
-				return ReadExactly(reader, (desiredLength > 0 && desiredLength < dataLength) ? desiredLength : dataLength);
+				return ReadExactly(reader, WantedLength(dataLength, desiredLength));
 			}
 
 			var originalSize = (int)reader.ReadUInt32();
@@ -147,7 +147,6 @@ namespace AlbeTix.Tes
 						return ReadUnpacked(lz4, originalSize, desiredLength);
 					}
 				}
-				catch (TesException) { throw; }
 				catch (System.Exception e)
 				{
 					throw new TesException(TesExpMsg.BsaLz4Decode, e);

@@ -100,11 +100,19 @@ namespace AlbeTix.Tes
 		}
 
 		/// <summary>
+		/// desiredLength when it is set and less than size, else size.
+		/// </summary>
+		protected static int WantedLength(int size, int desiredLength)
+		{
+			return (desiredLength > 0 && desiredLength < size) ? desiredLength : size;
+		}
+
+		/// <summary>
 		/// Reads originalSize unpacked bytes, or desiredLength of them when that is less.
 		/// </summary>
 		protected static byte[] ReadUnpacked(Stream unpacked, int originalSize, int desiredLength)
 		{
-			var bytes = new byte[(desiredLength > 0 && desiredLength < originalSize) ? desiredLength : originalSize];
+			var bytes = new byte[WantedLength(originalSize, desiredLength)];
 			for (int pos = 0, count; pos < bytes.Length; pos += count)
 			{
 				count = unpacked.Read(bytes, pos, bytes.Length - pos);
