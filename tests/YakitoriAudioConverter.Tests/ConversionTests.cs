@@ -214,14 +214,14 @@ namespace YakitoriAudioConverter.Tests
         const string Module = "[T.Modules]\nX=1\n[T.Module.X]\nbuiltIn=true\ncmdName=builtInFuze\n[T.Encoders.X]\n.xwm|.fuz=Enc\n";
         const string Setting = "[Enc]\nmode.list=a\ncmdline.a=withLip\n";
 
-        static Exception Load(string text)
+        static Exception Load(string text, AudConvConfig config = null)
         {
             var name = "YacTest_Config.txt";
             var path = AlbeTixDataFile.GetDataFilePath(name, "Res");
             File.WriteAllText(path, text);
             try
             {
-                return Record.Exception(() => new AudConvConfig().LoadConfig(new List<string> { name }));
+                return Record.Exception(() => (config ?? new AudConvConfig()).LoadConfig(new List<string> { name }));
             }
             finally
             {
@@ -239,6 +239,16 @@ namespace YakitoriAudioConverter.Tests
             Assert.Contains("invalid extension", Load(Module.Replace(".xwm|", "xwm|") + Setting + "[ConversionRoute]\nEnc\n").Message);
             Assert.Contains("empty", Load(Module + "[Enc]\nmode.list=a\n[ConversionRoute]\nEnc\n").Message);
             Assert.IsType<AudConvFileNotFoundException>(Record.Exception(() => new AudConvConfig().LoadConfig(new List<string> { "NoSuch_Config.txt" })));
+        }
+
+        [Fact]
+        public void ConditionalArgFollowsThePathGivenLater()
+        {
+            var config = new AudConvConfig();
+            Assert.Null(Load(Module + "[Enc]\nmode.list=a\ncmdline.a=withLip ${-o:$out}\n[ConversionRoute]\nEnc\n", config));
+            var setting = config.GetRouteByTypes(new AudConvFileType(".xwm"), new AudConvFileType(".fuz")).CoderChain[0].SettingConfig;
+            Assert.Equal("withLip -o", setting.GetCommandArg("a.xwm", "b.fuz"));
+            Assert.Equal("withLip", setting.GetCommandArg("a.xwm", "").Trim());
         }
     }
 }

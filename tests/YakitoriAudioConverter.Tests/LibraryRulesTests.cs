@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using AlbeTix.AudioConv;
+using AlbeTix.FormEx;
 using AlbeTix.Misc;
 using AlbeTix.Tes;
 using Xunit;
@@ -46,6 +47,38 @@ namespace YakitoriAudioConverter.Tests
             Assert.Equal(new AudConvFileType(".xwm"), new AudConvFileType(".XWM"));
             Assert.NotEqual(new AudConvFileType(".xwm"), new AudConvFileType("XWM", ".xwm"));
             Assert.Throws<ArgumentException>(() => new AudConvFileType("wav"));
+        }
+
+        [Fact]
+        public void ExtensionCaseOrderAndTypeDoNotChangeTheAnswer()
+        {
+            var type = new AudConvFileType("Wave", new[] { ".wav", ".wave" });
+            Assert.True(type.ContainsAny(new[] { ".WAV" }));
+            Assert.True(type.ContainsAll(new[] { ".WAVE", ".wav" }));
+            Assert.True(new AudConvFileType(type).ContainsAny(".WAV"));
+            Assert.Equal(type.GetHashCode(), new AudConvFileType("Wave", new[] { ".wave", ".wav" }).GetHashCode());
+            Assert.False(type.Equals((object)".wav"));
+        }
+    }
+
+    public class BxCmdLauncherTests
+    {
+        [Fact]
+        public void ProgressLineKeepsTheLinesAroundIt()
+        {
+            Assert.Equal("head\r\nline\r\n100%\r\ndone",
+                BxCmdLauncher.ReformOutputText("head\r\nline\n10%\r50%\r100%\ndone\n"));
+        }
+    }
+
+    public class BxListViewItemComparerTests
+    {
+        [Fact]
+        public void IntegerColumnWithEmptyCellSorts()
+        {
+            var comparer = new BxListViewItemComparer(0, System.Windows.Forms.SortOrder.Ascending, BxListViewItemComparer.ComparerMode.Integer);
+            Assert.True(comparer.Compare(new System.Windows.Forms.ListViewItem(""), new System.Windows.Forms.ListViewItem("1,234")) < 0);
+            Assert.True(comparer.Compare(new System.Windows.Forms.ListViewItem("1,234"), new System.Windows.Forms.ListViewItem("99")) > 0);
         }
     }
 

@@ -46,6 +46,9 @@ namespace YakitoriAudioConverter.Tests
             Assert.Equal(text, BxResFile.UnescapeString(BxResFile.EscapeString(text)));
             Assert.Equal("\\q", BxResFile.UnescapeString("\\q"));
             Assert.Equal(new List<string> { "a", "b,c", " d " }, BxResFile.UnescapeStringList("a , \"b,c\", \" d \""));
+            var res = new BxResFile();
+            res.WriteStringList("S", "list", new List<string> { "say \"hi\"", "x" });
+            Assert.Equal(new List<string> { "say \"hi\"", "x" }, res.GetStringList("S", "list", null));
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace AlbeTix.AudioConv
 		public AudConvFileType(AudConvFileType src) {
 			_DispName = src._DispName;
 			// The copy has its own set, so changing it leaves the source untouched.
-			Exts = new HashSet<string>(src.Exts);
+			Exts = new HashSet<string>(src.Exts, StringComparer.OrdinalIgnoreCase);
 		}
 
 		//---------------------------------------------------------------
@@ -82,7 +82,7 @@ namespace AlbeTix.AudioConv
 			return ContainsAny(fileType.Exts);
 		}
 		public bool ContainsAny(string[] checkExts) {
-			return ContainsAny(new HashSet<string>(checkExts));
+			return ContainsAny(new HashSet<string>(checkExts, StringComparer.OrdinalIgnoreCase));
 		}
 
 		public bool ContainsAll(HashSet<string> checkExts) {
@@ -92,7 +92,7 @@ namespace AlbeTix.AudioConv
 			return ContainsAll(fileType.Exts);
 		}
 		public bool ContainsAll(string[] checkExts) {
-			return ContainsAll(new HashSet<string>(checkExts));
+			return ContainsAll(new HashSet<string>(checkExts, StringComparer.OrdinalIgnoreCase));
 		}
 
 		public string GetSingleExt() {
@@ -180,9 +180,9 @@ namespace AlbeTix.AudioConv
 				return false;
 			}
 
-			// A different runtime type throws rather than returning false.
+			// A different runtime type is not equal.
 			if( GetType() != obj.GetType() ) {
-				throw new ArgumentException("different type(" + GetType().Name + "!=" + obj.GetType().Name + ")", "obj");
+				return false;
 			}
 
 			return Equals(((AudConvFileType)obj));
@@ -205,7 +205,8 @@ namespace AlbeTix.AudioConv
 			}
 
 			str += obj.DispName + "|";
-			foreach (var e in obj.Exts)
+			// Sorted, so the same set gives the same hash whatever order it was filled in.
+			foreach (var e in obj.Exts.OrderBy(x => x, StringComparer.Ordinal))
 			{
 				str += "/" + e;
 			}

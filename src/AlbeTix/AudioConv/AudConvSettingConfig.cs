@@ -151,10 +151,13 @@ namespace AlbeTix.AudioConv
 						return "";
 
 					// "${-q:x}" gives tokens "-q" and "x" and yields "-q"; an empty second part
-					// yields "". Inner $vars were replaced in the first pass.
+					// yields "". Inner $vars were replaced in the first pass; one still unresolved
+					// there, such as $in before GetCommandArg, keeps the form for the later pass.
 					var tokens = (match.Value).Substring(2, match.Length - "${}".Length).Split(':');
 					if (tokens.Length < 2)
 						return "";
+					if (Regex.IsMatch(tokens[1], @"^\$[0-9A-Za-z_\-\.]+$"))
+						return match.Value;
 					return (tokens[1].Length > 0 ? tokens[0] : "");
 				});
 			}

@@ -656,8 +656,8 @@ namespace AlbeTix.AudioConv
 
 
 
-			// create destination folder
-			Directory.CreateDirectory(outFolder);
+			// create destination folder (none to create for a bare file name in the current folder)
+			if(!String.IsNullOrEmpty(outFolder)) Directory.CreateDirectory(outFolder);
 
 			// move sound files from temp to destination
 			foreach(String createdFile in createdFiles.Reverse())

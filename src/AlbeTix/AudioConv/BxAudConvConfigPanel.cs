@@ -187,7 +187,7 @@ namespace AlbeTix.AudioConv
                 m_textCmdline.TextAlign = HorizontalAlignment.Left;
                 m_textCmdline.WordWrap = true;
                 m_textCmdline.ReadOnly = true;
-                m_textCmdline.Multiline = false;
+                m_textCmdline.Multiline = true;
                 m_textCmdline.BackColor = System.Drawing.SystemColors.Control;
                 m_textCmdline.Height = 45;
                 m_textCmdline.ShortcutsEnabled = true;

@@ -171,9 +171,10 @@ namespace AlbeTix.AudioConv
 		//************************************************************
 		private void FitSize()
 		{
-			// Size is a struct, so this changes only a local copy and leaves ClientSize unchanged.
+			// Size is a struct, so the changed copy is assigned back to ClientSize.
 			Size form = this.ClientSize;
 			form.Height = tblpanel1.Top + tblpanel1.Height + 1;
+			this.ClientSize = form;
 		}
 
 		/// <summary>
@@ -231,7 +232,9 @@ namespace AlbeTix.AudioConv
 				m_textRoute = null;
 			}
 
-			// reset all rows
+			// reset all rows; the config panels taken out are disposed like the route textbox
+			foreach(Control control in tblpanel1.Controls.Cast<Control>().ToArray())
+				control.Dispose();
 			tblpanel1.Controls.Clear();
 			tblpanel1.RowCount = 0;
 			tblpanel1.RowStyles.Clear();

@@ -227,7 +227,7 @@ namespace AlbeTix.FormEx
                     else
                     {
                         arrowBounds.X = headerTextBounds.Left + headerTextBounds.Width - arrowBounds.Width - 2;
-                        headerTextBounds.Width -= arrowBounds.Width;
+                        headerTextBounds.Width -= arrowTotalWidth;
                     }
 
                     bool selected = e.State.HasFlag( ListViewItemStates.Selected );

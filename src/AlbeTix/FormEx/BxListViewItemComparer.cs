@@ -123,12 +123,17 @@ namespace AlbeTix.FormEx
                     break;
                 case ComparerMode.Integer:
                     //カンマ付き表記への選択肢を加えるため、カンマは除去してから比較
-                    result = Int32.Parse( lviX.SubItems[_column].Text.Replace( ",", "" ) ).CompareTo( Int32.Parse( lviY.SubItems[_column].Text.Replace( ",", "" ) ) );
+                    // An empty or non-numeric cell reads as 0 instead of failing the sort.
+                    int intX, intY;
+                    Int32.TryParse( lviX.SubItems[_column].Text.Replace( ",", "" ), out intX );
+                    Int32.TryParse( lviY.SubItems[_column].Text.Replace( ",", "" ), out intY );
+                    result = intX.CompareTo( intY );
                     break;
                 case ComparerMode.DateTime:
-                    // DateTime.Parse uses the current culture and throws on text it cannot read.
-                    DateTime dt1x = DateTime.Parse( lviX.SubItems[_column].Text );
-                    DateTime dt2y = DateTime.Parse( lviY.SubItems[_column].Text );
+                    // Read with the current culture; text it cannot read is DateTime.MinValue.
+                    DateTime dt1x, dt2y;
+                    DateTime.TryParse( lviX.SubItems[_column].Text, out dt1x );
+                    DateTime.TryParse( lviY.SubItems[_column].Text, out dt2y );
 
                     result = DateTime.Compare( dt1x, dt2y );
                     break;

@@ -91,7 +91,7 @@ namespace AlbeTix.FormEx
 			m_timer.Enabled = true;
 		}
 		private void StopTimer() {
-			m_timer.Enabled = true;
+			m_timer.Enabled = false;
 		}
 
 		//---------------------------------------------------------------

@@ -14,6 +14,8 @@ namespace AlbeTix.FormEx
     {
         public const int LVM_FIRST = 0x1000;
         public const int LVM_SETGROUPINFO = LVM_FIRST + 147;
+        public const int LVM_GETGROUPCOUNT = LVM_FIRST + 152;
+        public const int LVM_GETGROUPINFOBYINDEX = LVM_FIRST + 153;
         [Flags]
         public enum GroupState
         {
@@ -58,21 +60,23 @@ namespace AlbeTix.FormEx
 
         public static void SetGroupCollapse( this ListView listViewControl, GroupState state )
         {
-            // The loop runs to Groups.Count inclusive, so group ids 0 to Count are sent, one more
-            // than the number of groups.
-            for ( int groupNumber = 0; groupNumber <= listViewControl.Groups.Count; groupNumber++ )
+            // Group ids come from a process-wide counter, so each group's id is asked of the
+            // control by its index, the default group included.
+            int groupCount = SendMessage( listViewControl.Handle, LVM_GETGROUPCOUNT, 0, IntPtr.Zero );
+            for ( int groupIndex = 0; groupIndex < groupCount; groupIndex++ )
             {//Collapsibleを成立させるために、全グループ指定
                 LVGROUP lvGroup = new LVGROUP();
                 // cbSize must hold the marshalled size of the struct, or the control rejects the
                 // message.
                 lvGroup.cbSize = System.Runtime.InteropServices.Marshal.SizeOf( lvGroup );
+                lvGroup.mask = 0x00000010; //LVGF_GROUPID
+                SendMessage( listViewControl.Handle, LVM_GETGROUPINFOBYINDEX, groupIndex, ref lvGroup );
                 lvGroup.state = (int) state;
                 // Only the state field is applied; header, footer and alignment in the struct are
                 // ignored.
                 lvGroup.mask = 0x00000004; //LVGF_STATE
-                lvGroup.iGroupId = groupNumber;
                 // The result is ignored, so a group id that does not exist fails with no error.
-                SendMessage( listViewControl.Handle, LVM_SETGROUPINFO, groupNumber, ref lvGroup );
+                SendMessage( listViewControl.Handle, LVM_SETGROUPINFO, lvGroup.iGroupId, ref lvGroup );
             }
         }
     }

@@ -39,7 +39,8 @@ namespace AlbeTix.FormEx
             // An EndUpdate with no matching BeginUpdate throws instead of letting the count go
             // negative.
             if ( updateCount == 0 ) throw new InvalidOperationException();
-            if ( --updateCount == 0 ) SendMessage( this.Handle, WM_SETREDRAW, (int) new IntPtr( 1 ), (int) IntPtr.Zero );
+            // Redraw is turned back on and the control repainted, so what changed meanwhile shows.
+            if ( --updateCount == 0 ) { SendMessage( this.Handle, WM_SETREDRAW, (int) new IntPtr( 1 ), (int) IntPtr.Zero ); this.Invalidate(); }
         }
 
         /// <summary>
@@ -75,6 +76,7 @@ namespace AlbeTix.FormEx
             // The average width of a wide character is used as the per-character unit, so tab
             // positions leave room for wide text.
             Single width = g.MeasureString(measureStr, this.Font).Width / measureStr.Length;
+            g.Dispose();
 
             //タブ毎に個別でタブストップ計算
             List<int> tabs = new List<int>();

@@ -73,14 +73,15 @@ namespace AlbeTix.Misc
 				// An index of 0 falls through to the else branch, just like "not found".
 				if( lastFirstIndexOfLF > 0 )
 				{
-					sb.Append( ss[0].Substring(lastFirstIndexOfLF+1) );
+					// The complete lines before it are kept; the fragment after them was overwritten.
+					sb.Append( ss[0].Substring(0, lastFirstIndexOfLF+1) );
 				}else{
 					sb.Append( ss[0] );
 					sb.Append( '\n' );
 				}
 
-				// Only the first two \r segments are used, and any later segments are dropped.
-				sb.Append( ss[1] );
+				// The last \r segment holds the line as it was left, and any lines after it.
+				sb.Append( ss[ss.Length-1] );
 
 				return sb.ToString().Replace("\n", "\r\n");
 			}
@@ -108,39 +109,43 @@ namespace AlbeTix.Misc
 
 		public int LaunchWait( string cmdPath, string cmdArg, string workPath, int timeout = -1 )
 		{
-			var process = new Process();
-			process.StartInfo.FileName					= cmdPath;
-			process.StartInfo.Arguments					= cmdArg;
-			process.StartInfo.WorkingDirectory			= workPath;
-			process.StartInfo.UseShellExecute			= false;
-			process.StartInfo.CreateNoWindow			= true;
-			process.StartInfo.ErrorDialog				= false;
-			process.StartInfo.RedirectStandardOutput	= true;
-			process.StartInfo.RedirectStandardError		= true;
-
-			process.OutputDataReceived					+= OutputDataReceived_Event;
-			process.ErrorDataReceived					+= ErrorDataReceived_Event;
-				
-			process.Start();
-			
-			// Reading asynchronously keeps a full output pipe from blocking the child process. It
-			// must start after Start.
-			process.BeginOutputReadLine();
-			process.BeginErrorReadLine();
-
-			// A timeout of -1 waits with no limit. When the time runs out the process is killed
-			// and TimeoutException is thrown.
-			if( !process.WaitForExit( timeout ) )
+			using( var process = new Process() )
 			{
-				try
+				process.StartInfo.FileName					= cmdPath;
+				process.StartInfo.Arguments					= cmdArg;
+				process.StartInfo.WorkingDirectory			= workPath;
+				process.StartInfo.UseShellExecute			= false;
+				process.StartInfo.CreateNoWindow			= true;
+				process.StartInfo.ErrorDialog				= false;
+				process.StartInfo.RedirectStandardOutput	= true;
+				process.StartInfo.RedirectStandardError		= true;
+
+				process.OutputDataReceived					+= OutputDataReceived_Event;
+				process.ErrorDataReceived					+= ErrorDataReceived_Event;
+				
+				process.Start();
+			
+				// Reading asynchronously keeps a full output pipe from blocking the child process. It
+				// must start after Start.
+				process.BeginOutputReadLine();
+				process.BeginErrorReadLine();
+
+				// A timeout of -1 waits with no limit. When the time runs out the process is killed
+				// and TimeoutException is thrown.
+				if( !process.WaitForExit( timeout ) )
 				{
-					// Kill can throw if the process has already exited, so that error is ignored.
-					process.Kill();
+					try
+					{
+						// Kill can throw if the process has already exited, so that error is ignored.
+						process.Kill();
+					}
+					catch{}
+					throw new TimeoutException( BxPath.GetFileName(cmdPath) + " time out." );
 				}
-				catch{}
-				throw new TimeoutException( BxPath.GetFileName(cmdPath) + " time out." );
+				// Once exited, the wait without a limit also lets the last output lines arrive.
+				process.WaitForExit();
+				return process.ExitCode;
 			}
-			return process.ExitCode;
 		}
 
 		//---------------------
@@ -148,52 +153,54 @@ namespace AlbeTix.Misc
 
 		public int LaunchWait( string cmdPath, string cmdArg, string workPath, System.Threading.CancellationToken cancelToken, int timeout = -1 )
 		{
-			var process = new Process();
-			process.StartInfo.FileName					= cmdPath;
-			process.StartInfo.Arguments					= cmdArg;
-			process.StartInfo.WorkingDirectory			= workPath;
-			process.StartInfo.UseShellExecute			= false;
-			process.StartInfo.CreateNoWindow			= true;
-			process.StartInfo.ErrorDialog				= false;
-			process.StartInfo.RedirectStandardOutput	= true;
-			process.StartInfo.RedirectStandardError		= true;
-
-			process.OutputDataReceived					+= OutputDataReceived_Event;
-			process.ErrorDataReceived					+= ErrorDataReceived_Event;
-				
-			process.Start();
-			
-			process.BeginOutputReadLine();
-			process.BeginErrorReadLine();
-
-			// process.WaitForExit()ではキャンセルできないので、タスクで待つ
-			var process_task = Task.Run( () => { process.WaitForExit(); } );
-
-			try
+			using( var process = new Process() )
 			{
-				// Wait throws OperationCanceledException when the token fires, and that is handled
-				// below.
-				if( !process_task.Wait(timeout, cancelToken) )
+				process.StartInfo.FileName					= cmdPath;
+				process.StartInfo.Arguments					= cmdArg;
+				process.StartInfo.WorkingDirectory			= workPath;
+				process.StartInfo.UseShellExecute			= false;
+				process.StartInfo.CreateNoWindow			= true;
+				process.StartInfo.ErrorDialog				= false;
+				process.StartInfo.RedirectStandardOutput	= true;
+				process.StartInfo.RedirectStandardError		= true;
+
+				process.OutputDataReceived					+= OutputDataReceived_Event;
+				process.ErrorDataReceived					+= ErrorDataReceived_Event;
+				
+				process.Start();
+			
+				process.BeginOutputReadLine();
+				process.BeginErrorReadLine();
+
+				// process.WaitForExit()ではキャンセルできないので、タスクで待つ
+				var process_task = Task.Run( () => { process.WaitForExit(); } );
+
+				try
+				{
+					// Wait throws OperationCanceledException when the token fires, and that is handled
+					// below.
+					if( !process_task.Wait(timeout, cancelToken) )
+					{
+						try
+						{
+							process.Kill();
+						}
+						catch{}
+						throw new TimeoutException( BxPath.GetFileName(cmdPath) + " time out." );
+					}
+				}
+				catch(OperationCanceledException)
 				{
 					try
 					{
 						process.Kill();
 					}
 					catch{}
-					throw new TimeoutException( BxPath.GetFileName(cmdPath) + " time out." );
+					// The process is killed first, then the cancellation is rethrown to the caller.
+					throw;
 				}
+				return process.ExitCode;
 			}
-			catch(OperationCanceledException)
-			{
-				try
-				{
-					process.Kill();
-				}
-				catch{}
-				// The process is killed first, then the cancellation is rethrown to the caller.
-				throw;
-			}
-			return process.ExitCode;
 		}
 
 		//---------------------

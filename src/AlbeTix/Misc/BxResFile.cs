@@ -1223,6 +1223,11 @@ namespace AlbeTix.Misc
                         {
                             builder.Append('\\');
                         }
+                        else if (nextChar == '"')
+                        {
+                            // EscapeStringWithQuote writes a quote as \".
+                            builder.Append('"');
+                        }
                         else if (nextChar == 't')
                         {
                             builder.Append('\t');

@@ -34,6 +34,7 @@ namespace AlbeTix.Tes
 			if (regKey == null) { return ""; }
 
 			var key = (string)regKey.GetValue("installed path");
+			regKey.Close();
 			if (key == null) { return ""; }
 			key = BxPath.RemoveLastDirChar(key.Trim());
 
