@@ -6,7 +6,7 @@ root=$(cd "$(dirname "$0")/.." && pwd)
 app="$root/src/YakitoriAudioConverter/bin/Release/net48"
 dotnet build "$root/src/YakitoriAudioConverter/YakitoriAudioConverter.csproj" -c Release
 sh "$root/stubs/install.sh" "$app"
-# Paths are made absolute: the program reads its INI from the current folder, the app folder.
+# Paths are made absolute: the program moves to its app folder as it starts.
 args=""
 for path in "$@"; do
 	args="$args '$(realpath -m "$path" | sed "s/'/'\\\\''/g")'"

@@ -43,7 +43,7 @@ namespace YakitoriAudioConverter
 
             this.Text = Trns.GetFormat("$AboutForm.Title,About {0}", AppConst.AppFullName);
             labelMainPage.Text = Trns.Get("$AboutForm.MainPage,Main Page:");
-            btnOk.Text = Trns.Get("$AboutForm.OK,");
+            btnOk.Text = Trns.Get("$AboutForm.OK,OK");
         }
 
         #endregion

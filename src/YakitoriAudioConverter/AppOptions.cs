@@ -252,10 +252,9 @@ namespace YakitoriAudioConverter
 
             // 実行ファイルのフォルダに移動する
             exeFolder = Path.GetDirectoryName(Application.ExecutablePath);
-            // The working directory is changed only after the INI load, so a relative INI name is
-            // resolved against whatever directory the process started in, not necessarily the
-            // executable folder. Relative lookups after this line, such as the Res data files,
-            // resolve against the executable folder.
+            // The INI name above has no folder, so BxResFile places it beside AlbeTix.dll, in the
+            // program folder, whatever directory the process started in. Relative lookups after
+            // this line, such as the Res data files, resolve against the executable folder.
             Directory.SetCurrentDirectory(exeFolder);
 
             // " General"グループから情報を取得する

@@ -344,6 +344,7 @@ namespace YakitoriAudioConverter
 				// Focusing triggers the recheck through CbOutputFolder_GotFocus.
 				cbOutputFolder.Focus();
 			}
+			dlg.Dispose();
 		}
 
 		private void checkSameAsInputFolder_CheckedChanged(object sender, EventArgs e)

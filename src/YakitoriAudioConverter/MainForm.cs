@@ -552,6 +552,9 @@ namespace YakitoriAudioConverter {
 					Trns.Initialize(curUiLang);
 					DoLocalize();
 					AppOptions.SaveAudioConfig();
+					// The new options panel starts with an empty output folder history, so it is
+					// handed the old one's.
+					AppOptions.outputFolderHistory = AppOptions.optionForm.GetOutputFolderHistory();
 
 					// The options panel is rebuilt so its captions reload in the new language. The
 					// audio config is saved before and reloaded after, so the user's settings
@@ -561,6 +564,7 @@ namespace YakitoriAudioConverter {
 					AppOptions.LoadAudioConfig();
 					AppOptions.optionForm = new ConvOptionForm();
 					splitContainer2.Panel1.Controls.Add(AppOptions.optionForm);
+					AppOptions.optionForm.SetOutputFolderHistory(AppOptions.outputFolderHistory);
 					AppOptions.optionForm.Visible = true;
 
 					MainList_ReInit();
@@ -1030,6 +1034,7 @@ namespace YakitoriAudioConverter {
 				if(progForm.Canceled) {
 					LogWarnWrite(Trns.Get("$Msg.ConvertCanceled,Canceled.") + "\n");
 				}
+				progForm.Dispose();
 			} catch(OperationCanceledException) {
 				LogWarnWrite(Trns.Get("$Msg.ConvertCanceled,Canceled.") + "\n");
 			} catch(AggregateException ex) {
@@ -1114,6 +1119,9 @@ namespace YakitoriAudioConverter {
 							break;
 						}
 
+						// Marks the slot busy before scheduling, so a continuation that runs at
+						// once cannot be followed by this mark.
+						progForm.TaskProgress(slotIndex, true);
 						// AttachedToParent makes the outer mainTask complete only after these
 						// children complete. The continuation marks the slot idle in the dialog
 						// after either success or failure.
@@ -1122,9 +1130,6 @@ namespace YakitoriAudioConverter {
 						}, cancelToken, TaskCreationOptions.AttachedToParent, TaskScheduler.Default).ContinueWith(task => {
 							progForm.TaskProgress(slotIndex, false);
 						});
-						// Marks the slot busy right after scheduling. The task's continuation may
-						// run before this line; the shown code does not order the two.
-						progForm.TaskProgress(slotIndex, true);
 					} catch(OperationCanceledException) {
 						throw;
 					} catch(AggregateException ex) {
@@ -2200,6 +2205,7 @@ namespace YakitoriAudioConverter {
 				FileStatusForm frm = new FileStatusForm();
 				frm.Init(resultItem);
 				frm.ShowDialog(this);
+				frm.Dispose();
 			} catch(Exception ex) {
 				LogErrExpWrite(ex);
 			}
@@ -2227,8 +2233,8 @@ namespace YakitoriAudioConverter {
 				outPath = m_extractBsaFiles[key];
 			} else {
 				string ext = Path.GetExtension(assetFile).ToLower();
-				// Temp files are named by base name only, so assets with the same file name in
-				// different archive folders are written to the same temp path.
+				// Each extraction gets a new temp folder, so assets with the same file name in
+				// different archive folders do not share a temp path.
 				outPath = Path.Combine(AppOptions.TempFiles.GetTempFolder(), Path.GetFileNameWithoutExtension(assetFile) + ext);
 
 				TesBsaReader bsaReader = new TesBsaReader();

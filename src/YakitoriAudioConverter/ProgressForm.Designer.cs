@@ -6,6 +6,10 @@ namespace YakitoriAudioConverter {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            // The elapsed-time timer is made in Shown and ends with the form.
+            if (disposing && (m_timer != null)) {
+                m_timer.Dispose();
+            }
             base.Dispose(disposing);
         }
 

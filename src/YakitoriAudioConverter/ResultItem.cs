@@ -201,7 +201,10 @@ namespace YakitoriAudioConverter {
         }
         public void SetLogExp(Exception exp, string addMsg = "") {
             string msg = exp.GetType().Name + "\r\n" + exp.Message;
-            // Stack trace is added only when the debug option is on; addMsg is not used here.
+            if (!string.IsNullOrEmpty(addMsg)) {
+                msg += "\r\n" + addMsg;
+            }
+            // Stack trace is added only when the debug option is on.
             if (AppOptions.debugStackTrace) {
                 msg += "\r\n" + exp.StackTrace;
             }

@@ -48,7 +48,7 @@ namespace YakitoriAudioConverter.Tests
                     ArchiveWriter.E(@"sound\voice", "c.fuz", File.ReadAllBytes(dir.File(@"in/a.fuz"))),
                     ArchiveWriter.E(@"sound\voice", "d.xwm", new byte[] { 8 })));
 
-                // The settings the program reads from the INI in its current folder, the app folder.
+                // The settings the program reads from the INI in its app folder.
                 var appFolder = Path.GetDirectoryName(typeof(AlbeTix.Misc.Trns).Assembly.Location);
                 var ini = Path.Combine(appFolder, "YakitoriAudioConverter.ini");
                 Directory.CreateDirectory(dir.File("temp"));
@@ -61,8 +61,10 @@ namespace YakitoriAudioConverter.Tests
                 try
                 {
                     Run(dir, bsa, lip);
-                    // On exit the options and the output folder history were saved and read back.
+                    // On exit the options and the output folder history were saved and read back,
+                    // also when started from another folder.
                     AppOptions.outputFolderHistory.Clear();
+                    Directory.SetCurrentDirectory(dir.Path);
                     AppOptions.Load();
                     Directory.SetCurrentDirectory(appFolder);
                     Assert.Equal(dir.File("out"), AppOptions.outputFolder);
