@@ -375,7 +375,7 @@ namespace YakitoriAudioConverter {
 			// dialog-style calls.
 			using(BxWaitCursor wait = new BxWaitCursor(null)) {             //MainFormでないと、ダイアログとしての呼び出しの時にエラーになるような感じ。
 				try {
-					listView1.SetGroupCollapse(AlbeTix.FormEx.ListViewExtensions2.GroupState.COLLAPSIBLE);
+					listView1.SetGroupCollapse(ListViewExtensions.GroupState.COLLAPSIBLE);
 					// Lets the window paint once before the slower checks for external programs
 					// run.
 					Application.DoEvents();

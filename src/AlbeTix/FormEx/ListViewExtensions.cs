@@ -10,7 +10,7 @@ namespace AlbeTix.FormEx
     /// </summary>
     [Browsable( false )]
     [EditorBrowsable( EditorBrowsableState.Never )]
-    public static class ListViewExtensions
+    public static partial class ListViewExtensions
     {
         public const int LVM_FIRST = 0x1000;       // ListViewコントロールのメッセージ識別用のベース値。
         public const int LVM_GETHEADER = LVM_FIRST + 31;

@@ -1,18 +1,11 @@
 using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using System.ComponentModel;
 
 namespace AlbeTix.FormEx
 {
-    /// <summary>
-    /// <see cref="ListView"/> 拡張メソッドクラス
-    /// </summary>
-    [Browsable( false )]
-    [EditorBrowsable( EditorBrowsableState.Never )]
-    public static class ListViewExtensions2
+    public static partial class ListViewExtensions
     {
-        public const int LVM_FIRST = 0x1000;
         public const int LVM_SETGROUPINFO = LVM_FIRST + 147;
         public const int LVM_GETGROUPCOUNT = LVM_FIRST + 152;
         public const int LVM_GETGROUPINFOBYINDEX = LVM_FIRST + 153;
