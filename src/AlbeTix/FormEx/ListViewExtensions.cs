@@ -14,10 +14,10 @@ namespace AlbeTix.FormEx
     {
         public const int LVM_FIRST = 0x1000;       // ListViewコントロールのメッセージ識別用のベース値。
         public const int LVM_GETHEADER = LVM_FIRST + 31;
-        public const int LVM_SETITEMSTATE = 0x1000 + 43;                          // グリッド上のLVIテムの状態を設定する。
+        public const int LVM_SETITEMSTATE = LVM_FIRST + 43;                          // グリッド上のLVIテムの状態を設定する。
         public const int HDM_FIRST = 0x1200;
-        public const int HDM_GETITEM = 0x1200 + 11;                               // ヘッダアイテムの情報を取得する。
-        public const int HDM_SETITEM = 0x1200 + 12;                               // ヘッダアイテムの情報を変更する。
+        public const int HDM_GETITEM = HDM_FIRST + 11;                               // ヘッダアイテムの情報を取得する。
+        public const int HDM_SETITEM = HDM_FIRST + 12;                               // ヘッダアイテムの情報を変更する。
         public const int LVIF_STATE = 0x0008;
         public const int LVIS_SELECTED = 0x0002;
         public const int TVIS_OVERLAYMASK = 0x0F00;
