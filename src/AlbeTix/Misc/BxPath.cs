@@ -76,8 +76,8 @@ namespace AlbeTix.Misc
 				throw new ArgumentNullException("paths");
 			}
 
-			int num = path.Length;
-			if ((num >= 1) && (IsDirectorySeparator(path[0])))
+			int length = path.Length;
+			if ((length >= 1) && (IsDirectorySeparator(path[0])))
 			{
 				path = path.Substring(1);
 			}
@@ -92,10 +92,10 @@ namespace AlbeTix.Misc
 				throw new ArgumentNullException("paths");
 			}
 
-			int num = path.Length;
-			if ((num >= 1) && (IsDirectorySeparator(path[num - 1])))
+			int length = path.Length;
+			if ((length >= 1) && (IsDirectorySeparator(path[length - 1])))
 			{
-				path = path.Substring(0, num - 1);
+				path = path.Substring(0, length - 1);
 			}
 
 			return path;
@@ -225,30 +225,30 @@ namespace AlbeTix.Misc
         /// </summary>
         private static int GetRootLength(string path)
         {
-            int num = 0;
-            int num2 = path.Length;
-            if ((num2 >= 1) && IsDirectorySeparator(path[0]))
+            int rootLength = 0;
+            int length = path.Length;
+            if ((length >= 1) && IsDirectorySeparator(path[0]))
             {
-                num = 1;
-                if ((num2 >= 2) && IsDirectorySeparator(path[1]))
+                rootLength = 1;
+                if ((length >= 2) && IsDirectorySeparator(path[1]))
                 {
-                    num = 2;
-                    int num3 = 2;
-                    while ((num < num2) && (!IsDirectorySeparator(path[num]) || (--num3 > 0)))
+                    rootLength = 2;
+                    int separatorsLeft = 2;
+                    while ((rootLength < length) && (!IsDirectorySeparator(path[rootLength]) || (--separatorsLeft > 0)))
                     {
-                        num++;
+                        rootLength++;
                     }
                 }
             }
-            else if ((num2 >= 2) && (path[1] == VolumeSeparatorChar))
+            else if ((length >= 2) && (path[1] == VolumeSeparatorChar))
             {
-                num = 2;
-                if ((num2 >= 3) && IsDirectorySeparator(path[2]))
+                rootLength = 2;
+                if ((length >= 3) && IsDirectorySeparator(path[2]))
                 {
-                    num++;
+                    rootLength++;
                 }
             }
-            return num;
+            return rootLength;
         }
 
 		public static string GetDirectoryName(string path)
@@ -256,20 +256,20 @@ namespace AlbeTix.Misc
 			if (path != null)
 			{
 				int rootLength = GetRootLength(path);
-				int num2 = path.Length;
-				if (num2 > rootLength)
+				int index = path.Length;
+				if (index > rootLength)
 				{
-					num2 = path.Length;
-					if (num2 == rootLength)
+					index = path.Length;
+					if (index == rootLength)
 					{
 						return null;
 					}
 					// Scans back to the last separator above the root and returns the text before
 					// it. For example, "C:\\a\\b" gives "C:\\a".
-					while ((num2 > rootLength) && (path[--num2] != DirectorySeparatorChar && path[num2] != AltDirectorySeparatorChar))
+					while ((index > rootLength) && (path[--index] != DirectorySeparatorChar && path[index] != AltDirectorySeparatorChar))
 					{
 					}
-					return path.Substring(0, num2);
+					return path.Substring(0, index);
 				}
 			}
 
@@ -281,16 +281,16 @@ namespace AlbeTix.Misc
 			if (path != null)
 			{
 				int length = path.Length;
-				int num2 = length;
-				while (--num2 >= 0)
+				int index = length;
+				while (--index >= 0)
 				{
-					char ch = path[num2];
+					char ch = path[index];
 
 					if ((ch == DirectorySeparatorChar || ch == AltDirectorySeparatorChar) || ch == VolumeSeparatorChar)
 					{
 						// The text after the last separator or colon is returned. When there is no
 						// separator, the path itself is returned.
-						return path.Substring(num2 + 1, (length - num2) - 1);
+						return path.Substring(index + 1, (length - index) - 1);
 					}
 				}
 			}
@@ -325,16 +325,16 @@ namespace AlbeTix.Misc
 			}
 
 			int length = path.Length;
-			int num2 = length;
-			while (--num2 >= 0)
+			int index = length;
+			while (--index >= 0)
 			{
-				char ch = path[num2];
+				char ch = path[index];
 
 				if (ch == '.')
 				{
-					if (num2 != length - 1)
+					if (index != length - 1)
 					{
-						return path.Substring(num2, length - num2);
+						return path.Substring(index, length - index);
 					}
 
 					// A trailing dot gives an empty extension.
