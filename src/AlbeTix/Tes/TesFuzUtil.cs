@@ -54,7 +54,7 @@ namespace AlbeTix.Tes
 			{
 				if (src.Read(buf, 0, BufLen) != BufLen)
 				{
-					throw new TesException("$AlbeTix.TesException.FuzBadEOF,Invalid fuz format. (unexpected EOF)");
+					throw new TesException(TesExpMsg.FuzBadEOF);
 				}
 				dest.Write(buf, 0, BufLen);
 			}
@@ -63,7 +63,7 @@ namespace AlbeTix.Tes
 			{
 				if (src.Read(buf, 0, rem) != rem)
 				{
-					throw new TesException("$AlbeTix.TesException.FuzBadEOF,Invalid fuz format. (unexpected EOF)");
+					throw new TesException(TesExpMsg.FuzBadEOF);
 				}
 				dest.Write(buf, 0, rem);
 			}
@@ -105,7 +105,7 @@ namespace AlbeTix.Tes
 				throw;
 			}
 			catch (Exception e) {
-				throw new TesException("$AlbeTix.TesException.FuzWriteError,fuz write error. (unexpected error)", e);
+				throw new TesException(TesExpMsg.FuzWriteError, e);
 			}
 			finally {
 				if (lipStream != null) {
@@ -139,7 +139,7 @@ namespace AlbeTix.Tes
 				throw;
 			}
 			catch (Exception e) {
-				throw new TesException("$AlbeTix.TesException.FuzWriteError,fuz write error. (unexpected error)", e);
+				throw new TesException(TesExpMsg.FuzWriteError, e);
 			}
 		}
 
@@ -190,7 +190,7 @@ namespace AlbeTix.Tes
 				throw;
 			}
 			catch (Exception e) {
-				throw new TesException("$AlbeTix.TesException.FuzWriteError,fuz write error. (unexpected error)", e);
+				throw new TesException(TesExpMsg.FuzWriteError, e);
 			}			
 		}
 
@@ -225,7 +225,7 @@ namespace AlbeTix.Tes
 				throw;
 			}
 			catch (Exception e) {
-				throw new TesException("$AlbeTix.TesException.FuzReadError,fuz read error. (unexpected error)", e);
+				throw new TesException(TesExpMsg.FuzReadError, e);
 			}
 
 			return ret;
@@ -286,13 +286,13 @@ namespace AlbeTix.Tes
 				}
 			}
 			catch (EndOfStreamException e) {
-				throw new TesException("$AlbeTix.TesException.FuzBadEOF,Invalid fuz format. (unexpected EOF)", e);
+				throw new TesException(TesExpMsg.FuzBadEOF, e);
 			}
 			catch (TesException) {
 				throw;
 			}
 			catch (Exception e) {
-				throw new TesException("$AlbeTix.TesException.FuzReadError,fuz read error. (unexpected error)", e);
+				throw new TesException(TesExpMsg.FuzReadError, e);
 			}
 
 			return ret;
@@ -322,7 +322,7 @@ namespace AlbeTix.Tes
 				throw;
 			}
 			catch (Exception e) {
-				throw new TesException("$AlbeTix.TesException.FuzReadError,fuz read error. (unexpected error)", e);
+				throw new TesException(TesExpMsg.FuzReadError, e);
 			}
 
 			return ret;
@@ -351,13 +351,13 @@ namespace AlbeTix.Tes
 				}
 			}
 			catch (EndOfStreamException e) {
-				throw new TesException("$AlbeTix.TesException.FuzBadEOF,Invalid fuz format. (unexpected EOF)", e);
+				throw new TesException(TesExpMsg.FuzBadEOF, e);
 			}
 			catch (TesException) {
 				throw;
 			}
 			catch (Exception e) {
-				throw new TesException("$AlbeTix.TesException.FuzReadError,fuz read error. (unexpected error)", e);
+				throw new TesException(TesExpMsg.FuzReadError, e);
 			}
 
 			return ret;
@@ -379,10 +379,10 @@ namespace AlbeTix.Tes
 			try
 			{
 				if (fuzReader.ReadUInt32() != HeaderSignature) {
-					throw new TesException("$AlbeTix.TesException.FuzBadHeader,Invalid fuz format. (unexpected header)");
+					throw new TesException(TesExpMsg.FuzBadHeader);
 				}
 				if (fuzReader.ReadUInt32() != HeaderSignature2) {
-					throw new TesException("$AlbeTix.TesException.FuzBadHeader,Invalid fuz format. (unexpected header)");
+					throw new TesException(TesExpMsg.FuzBadHeader);
 				}
 				info.LipLength = fuzReader.ReadInt32();
 				// The xwm data starts right after the 12-byte header plus the lip; for example a
@@ -390,13 +390,13 @@ namespace AlbeTix.Tes
 				info.XwmOffset = fuzReader.BaseStream.Position + (uint)info.LipLength;
 			}
 			catch (EndOfStreamException e) {
-				throw new TesException("$AlbeTix.TesException.FuzBadEOF,Invalid fuz format. (unexpected EOF)", e);
+				throw new TesException(TesExpMsg.FuzBadEOF, e);
 			}
 			catch (TesException) {
 				throw;
 			}
 			catch (Exception e) {
-				throw new TesException("$AlbeTix.TesException.FuzReadError,fuz read error. (unexpected error)", e);
+				throw new TesException(TesExpMsg.FuzReadError, e);
 			}
 
 			return info;
