@@ -51,7 +51,7 @@ namespace AlbeTix.Tes
 				rec.Height = reader.ReadUInt16();
 				rec.Width = reader.ReadUInt16();
 				rec.NumMips = reader.ReadByte();
-				rec.DIGIFormat = reader.ReadByte();
+				rec.DXGIFormat = reader.ReadByte();
 				rec.CubeMaps = reader.ReadUInt16();
 				for (var j = 0; j < rec.NumChunks; ++j)
 				{

@@ -22,7 +22,7 @@ namespace AlbeTix.Tes {
         public ushort Height { get; set; }
         public ushort Width { get; set; }
         public byte NumMips { get; set; }
-        public byte DIGIFormat { get; set; }
+        public byte DXGIFormat { get; set; }
         public ushort CubeMaps { get; set; }
         public List<TesArchiveBa2TexChunkRec> TexChunks { get; set; }
 
