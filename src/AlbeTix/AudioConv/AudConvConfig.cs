@@ -125,7 +125,6 @@ namespace AlbeTix.AudioConv
                                 // check exist last coder
                                 string nameLast = elem.Last();
                                 Regex regexLast = new Regex(Regex.Escape(nameLast).Replace("\\*", ".*?"), RegexOptions.IgnoreCase);
-                                int routeCnt = 0;
                                 // Every last coder that matches gives its own route, so "a|b|*"
                                 // can add several routes with different destination types.
                                 foreach (AudConvCoderConfig lastCoder in AllCoderConfigs.Values.Where(item1 =>
@@ -151,7 +150,6 @@ namespace AlbeTix.AudioConv
                                         throw new AudConvInvalidConfigException(key, item, "dupulicate route key");
                                     }
                                     RouteConfigs.Add(dictKey, route);
-                                    routeCnt++;
                                 }
                             }
                         }

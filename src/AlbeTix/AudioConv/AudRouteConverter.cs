@@ -430,9 +430,6 @@ namespace AlbeTix.AudioConv
 				// "in" temp file
 				String assetExt = Path.GetExtension(assetPath);
 				String inPath = this.GetTempFile(assetExt);
-				// The return value is discarded, so this line has no effect and inPath keeps its
-				// extension.
-				Path.ChangeExtension(inPath, null);
 
 				// extract bsa
 				bsa.ExtractFileData(assetPath, inPath);

@@ -18,9 +18,6 @@ namespace AlbeTix.Tes {
             TesEnc = new TesEncoding("1252", TesEncodingOptions.None);
         }
 
-        static TesArchiveFile() {
-        }
-
         /// <summary>
         /// The header must be loaded before the listing and data methods can answer.
         /// </summary>
