@@ -188,9 +188,9 @@ namespace AlbeTix.AudioConv
 			{
 				// ToExtsString joins several extensions with "/", for example "wav/ogg".
 				str = m_convRoute.FirstInType.ToExtsString("/", "");
-				foreach(AudConvCoderConfig conf0 in m_convRoute.CoderChain)
+				foreach(AudConvCoderConfig coderConfig in m_convRoute.CoderChain)
 				{
-					str += String.Format(" => [{0}] => ", conf0.ConfigDisplayName) + conf0.ToType.ToExtsString("/", "");
+					str += String.Format(" => [{0}] => ", coderConfig.ConfigDisplayName) + coderConfig.ToType.ToExtsString("/", "");
 				}
 			}
 			// The part after the comma in the key is the default text used when no translation is

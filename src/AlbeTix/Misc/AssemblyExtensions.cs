@@ -18,15 +18,15 @@ namespace AlbeTix.Misc
 			using( var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read) )
 			{
 				// Only the first 2048 bytes are read, so the header must lie inside that range.
-				stream.Read( buffer, 0, 2048 );
+				stream.Read( buffer, 0, buffer.Length );
 			}
 
 			// Offset 60 holds the position of the PE header, and the timestamp sits 8 bytes past
 			// it, counted in seconds since 1970 UTC.
 			var offset		= BitConverter.ToInt32( buffer, 60 );
 			var secondsFrom	= BitConverter.ToInt32( buffer, offset + 8 );
-			var utcOffset	= new DateTime( 1970, 1, 1, 0, 0, 0, DateTimeKind.Utc );
-			var linkerTime	= utcOffset.AddSeconds( secondsFrom );
+			var unixEpoch	= new DateTime( 1970, 1, 1, 0, 0, 0, DateTimeKind.Utc );
+			var linkerTime	= unixEpoch.AddSeconds( secondsFrom );
 			var timeZone	= target ?? TimeZoneInfo.Local;
 			return TimeZoneInfo.ConvertTimeFromUtc( linkerTime, timeZone );
 		}

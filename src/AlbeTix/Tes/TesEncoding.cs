@@ -150,7 +150,7 @@ namespace AlbeTix.Tes
 			UnexpectedEncoding = false;
 			FallbackCount = 0;
 
-			bool isDetedted = false;
+			bool isDetected = false;
 			string ret = "";
 
 			if (Options.HasFlag(TesEncodingOptions.AutoDetectUtf8))
@@ -158,10 +158,10 @@ namespace AlbeTix.Tes
 				switch (DetermineCPBytes(bytes, index, count))
 				{
 					case 0: LastEncoding = Encoding; break;
-					case 1: LastEncoding = Utf8Encoding; isDetedted = true; break;
+					case 1: LastEncoding = Utf8Encoding; isDetected = true; break;
 					// Result 2 means non-ASCII bytes that are not valid UTF-8, so the base code
 					// page is kept.
-					default: LastEncoding = Encoding; isDetedted = true; break;
+					default: LastEncoding = Encoding; isDetected = true; break;
 				}
 			}
 			else
@@ -175,7 +175,7 @@ namespace AlbeTix.Tes
 
 			// Fallback characters are counted only when detection found non-ASCII bytes and
 			// UseStat is set.
-			if (Options.HasFlag(TesEncodingOptions.UseStat) & isDetedted)
+			if (Options.HasFlag(TesEncodingOptions.UseStat) & isDetected)
 			{
 				FallbackCount = CountFallbackChars(ret);
 			}
