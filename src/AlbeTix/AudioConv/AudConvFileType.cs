@@ -185,7 +185,7 @@ namespace AlbeTix.AudioConv
 				return false;
 			}
 
-			return Equals(((AudConvFileType)obj));
+			return Equals((AudConvFileType)obj);
 		}
 
 		public bool Equals(AudConvFileType obj) {

@@ -128,7 +128,7 @@ namespace AlbeTix.AudioConv
 				// the "$".
 				if (match.Length >= "$a".Length)
 				{
-					var name = (match.Value).Substring(1);
+					var name = match.Value.Substring(1);
 					// Unknown names are recorded as used too, which is how load time gathers names
 					// from templates without values.
 					if (usedVars != null) usedVars.Add(name);
@@ -153,7 +153,7 @@ namespace AlbeTix.AudioConv
 					// "${-q:x}" gives tokens "-q" and "x" and yields "-q"; an empty second part
 					// yields "". Inner $vars were replaced in the first pass; one still unresolved
 					// there, such as $in before GetCommandArg, keeps the form for the later pass.
-					var tokens = (match.Value).Substring(2, match.Length - "${}".Length).Split(':');
+					var tokens = match.Value.Substring(2, match.Length - "${}".Length).Split(':');
 					if (tokens.Length < 2)
 						return "";
 					if (Regex.IsMatch(tokens[1], @"^\$[0-9A-Za-z_\-\.]+$"))

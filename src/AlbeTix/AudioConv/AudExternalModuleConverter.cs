@@ -46,7 +46,7 @@ namespace AlbeTix.AudioConv
 		{
 			// The cast assumes the factory only builds this class for modules that are not built
 			// in.
-			AudConvExternalModuleConfig moduleConfig = ((AudConvExternalModuleConfig)this.CoderConfig.ModuleConfig);
+			AudConvExternalModuleConfig moduleConfig = (AudConvExternalModuleConfig)this.CoderConfig.ModuleConfig;
 			// Unlike the FUZ converter, this one substitutes the real input and output paths into
 			// the argument string.
 			String arg = this.CoderConfig.SettingConfig.GetCommandArg(fromPath, toPath);

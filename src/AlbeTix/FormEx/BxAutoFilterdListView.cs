@@ -89,8 +89,7 @@ namespace AlbeTix.FormEx
         {
             IntPtr hHeader = ListViewExtensions.SendMessage( this.Handle, ListViewExtensions.LVM_GETHEADER, IntPtr.Zero, IntPtr.Zero );
 
-            int columnNumber = columnIndex;
-            var wparam = new IntPtr( columnNumber );
+            var wparam = new IntPtr( columnIndex );
             var item = new ListViewExtensions.HDITEM
             {
                 mask = ListViewExtensions.HDITEM.Mask.Format
@@ -211,7 +210,7 @@ namespace AlbeTix.FormEx
 
                     int arrowTotalWidth = arrowBounds.Width + 4;
 
-                    int txtWidth = (int) Math.Ceiling( ( e.Graphics ).MeasureString( e.Header.Text, e.Font ).Width );
+                    int txtWidth = (int) Math.Ceiling( e.Graphics.MeasureString( e.Header.Text, e.Font ).Width );
                     int txtMargin = TextRenderer.MeasureText( "0", e.Font ).Width / 3;
 
                     int txtDisplayWidth = txtWidth + txtMargin;

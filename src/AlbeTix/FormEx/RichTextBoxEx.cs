@@ -28,7 +28,7 @@ namespace AlbeTix.FormEx
         {
             // Only the outermost BeginUpdate stops redrawing; nested calls only count, so drawing
             // resumes after the matching number of EndUpdate calls.
-            if ( ( updateCount++ ) == 0 ) SendMessage( this.Handle, WM_SETREDRAW, (int) IntPtr.Zero, (int) IntPtr.Zero );
+            if ( ( updateCount++ ) == 0 ) SendMessage( this.Handle, WM_SETREDRAW, 0, 0 );
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace AlbeTix.FormEx
             // negative.
             if ( updateCount == 0 ) throw new InvalidOperationException();
             // Redraw is turned back on and the control repainted, so what changed meanwhile shows.
-            if ( --updateCount == 0 ) { SendMessage( this.Handle, WM_SETREDRAW, (int) new IntPtr( 1 ), (int) IntPtr.Zero ); this.Invalidate(); }
+            if ( --updateCount == 0 ) { SendMessage( this.Handle, WM_SETREDRAW, 1, 0 ); this.Invalidate(); }
         }
 
         /// <summary>
