@@ -248,7 +248,7 @@ namespace YakitoriAudioConverter
         {
             //--- アプリケーション設定ファイルを読み込む (Read application settings file)
             m_resFile = new BxResFile(false, "=", false) { Writable = true };
-            m_resFile.Load("YakitoriAudioConverter.ini", null);
+            m_resFile.Load(AppConst.IniFileName, null);
 
             // 実行ファイルのフォルダに移動する
             exeFolder = Path.GetDirectoryName(Application.ExecutablePath);
@@ -259,7 +259,7 @@ namespace YakitoriAudioConverter
 
             // " General"グループから情報を取得する
             string keyStr;
-            keyStr = "General";
+            keyStr = AppConst.SectionGeneral;
 
             // iniバージョン
             iniVersion = m_resFile.GetString(keyStr, "iniVersion", "1.4");
@@ -342,7 +342,7 @@ namespace YakitoriAudioConverter
             //--- オプション設定ファイルを読み込む (Read option setting file)
 
             #region " General"グループから情報を取得する (Retrieve information from the "General" group)
-            keyStr = "General";
+            keyStr = AppConst.SectionGeneral;
             enableFuzMsf = m_resFile.GetBool(keyStr, "enableFuzMsf", false);
             tempFolder = m_resFile.GetString(keyStr, "tempFolder", "");
             // Empty means no folder was configured. The executable's Temp subfolder is tried
@@ -350,7 +350,7 @@ namespace YakitoriAudioConverter
             if (tempFolder.Length == 0)
             {
                 // 実行フォルダの<Temp>
-                string folder = Path.Combine(exeFolder, "Temp");
+                string folder = Path.Combine(exeFolder, AppConst.TempFolderName);
                 try
                 {
                     Directory.CreateDirectory(folder);
@@ -372,7 +372,7 @@ namespace YakitoriAudioConverter
             #endregion
 
             #region " Convert Options"グループから情報を取得する (Retrieve information from the "Convert Options" group)
-            keyStr = "Convert Options";
+            keyStr = AppConst.SectionConvOptions;
             maxThreadsLimit = m_resFile.GetInt(keyStr, "maxThreadsLimit", 32);
             // The stored limit can raise the cap but never lower it below the processor count.
             // With 8 cores and maxThreadsLimit=4 in the file, the limit becomes 8.
@@ -393,7 +393,7 @@ namespace YakitoriAudioConverter
             lastOpenOutputFolder = m_resFile.GetString(keyStr, "lastOpenOutputFolder", "");
             overwriteFile = m_resFile.GetBool(keyStr, "overwriteFile");
 
-            string wmaEncPath = Path.Combine(exeFolder, "xWMAEncode.exe");
+            string wmaEncPath = Path.Combine(exeFolder, AppConst.xwmaEncodeExe);
             if (File.Exists(wmaEncPath))
             {
                 xwmaEncodePath = wmaEncPath;
@@ -418,7 +418,7 @@ namespace YakitoriAudioConverter
         public static void Save()
         {
             #region " General"グループに情報を設定する (Set information in the "General" group)
-            string keyStr = "General";
+            string keyStr = AppConst.SectionGeneral;
             m_resFile.Write(keyStr, "iniVersion", iniVersion);
             m_resFile.Write(keyStr, "language", uiLanguage);
             m_resFile.Write(keyStr, "winX", winRect.X);
@@ -437,7 +437,7 @@ namespace YakitoriAudioConverter
             #endregion
 
             #region " Convert Options"グループに情報を設定する (Set information in the "Convert Options" group)
-            keyStr = "Convert Options";
+            keyStr = AppConst.SectionConvOptions;
             m_resFile.Write(keyStr, "maxThreads", maxThreads);
             m_resFile.Write(keyStr, "sameAsInputFolder", sameAsInputFolder);
             m_resFile.Write(keyStr, "createSubFolders", createSubFolders);
@@ -469,15 +469,15 @@ namespace YakitoriAudioConverter
 
             // AudioConv_Config ファイルを一覧取得して、enableFuzMsfFlag != true なら AudioConv_FuzMsf_Config を除外
             List<string> configFiles =
-            (from file in AlbeTixDataFile.GetDataFileList(@"YakitoriAudioConverter_AudioConv_.+_Config\.txt", "Res")
-             where enableFuzMsf || !file.Equals(@"YakitoriAudioConverter_AudioConv_FuzMsf_Config.txt", StringComparison.OrdinalIgnoreCase)
+            (from file in AlbeTixDataFile.GetDataFileList(AppConst.AudConfigFilePattern, AppConst.AudConfigFolder)
+             where enableFuzMsf || !file.Equals(AppConst.AudConfigFuzMsfFile, StringComparison.OrdinalIgnoreCase)
              select file).ToList();
             // The FuzMsf config file is included only when enableFuzMsf was already read from the
             // INI, so LoadAudioConfig must run after the General section is loaded.
             convConfig.LoadConfig(configFiles);
 
             // Coder Settings セクションから記録済みのコーダーオプション設定を読み込む
-            convConfig.LoadSettings(m_resFile, "Coder Settings");
+            convConfig.LoadSettings(m_resFile, AppConst.SectionCoderSettings);
         }
         #endregion
 
@@ -490,7 +490,7 @@ namespace YakitoriAudioConverter
             {
                 // Skipped when LoadAudioConfig never ran, which leaves any existing Coder Settings
                 // entries in the file untouched.
-                convConfig.SaveSettings(m_resFile, "Coder Settings");
+                convConfig.SaveSettings(m_resFile, AppConst.SectionCoderSettings);
             }
         }
         #endregion
@@ -499,7 +499,7 @@ namespace YakitoriAudioConverter
 
         private static void LoadOutputFolderHistory()
         {
-            string keyStr = "Output Folder History";
+            string keyStr = AppConst.SectionOutputFolderHistory;
             // Keys "0" up to outputFolderHistoryMaxCount-1 are read. Empty or missing entries are
             // skipped without leaving gaps, so indices shift on the next save. The list is
             // appended to, not cleared, so calling this twice duplicates entries.
@@ -518,7 +518,7 @@ namespace YakitoriAudioConverter
 
         private static void SaveOutputFolderHistory()
         {
-            string keyStr = "Output Folder History";
+            string keyStr = AppConst.SectionOutputFolderHistory;
             // The section is cleared first so entries from a longer earlier history do not survive
             // beside the new ones.
             m_resFile.RemoveSection(keyStr);

@@ -21,7 +21,7 @@ namespace YakitoriAudioConverter {
                 Application.Run(new MainForm());
             } catch (Exception excp) {
                 MessageBox.Show(Trns.Get("$Msg.InitializeFailed,Initialize failed. Some important files are missing.", false)
-                    + "\r\n" + excp.ToString(), "YakitoriAudioConverter",
+                    + "\r\n" + excp.ToString(), AppConst.AppName,
                     MessageBoxButtons.OK, MessageBoxIcon.Stop);
             } finally {
                 // Runs on both normal exit and failure so temp files are always disposed.
