@@ -442,27 +442,27 @@ namespace YakitoriAudioConverter {
 		}
 
 		private void statusBarItem_QueuedLabel_DoubleClick(object sender, EventArgs e) {
-			MainList_ScrollToGroup("Queued");
+			MainList_ScrollToGroup(ResultGroup.Queued);
 			listView1.Focus();
 		}
 
 		private void statusBarItem_DequeuedLabel_DoubleClick(object sender, EventArgs e) {
-			MainList_ScrollToGroup("Dequeued");
+			MainList_ScrollToGroup(ResultGroup.Dequeued);
 			listView1.Focus();
 		}
 
 		private void statusBarItem_SkippedLabel_DoubleClick(object sender, EventArgs e) {
-			MainList_ScrollToGroup("Skipped");
+			MainList_ScrollToGroup(ResultGroup.Skipped);
 			listView1.Focus();
 		}
 
 		private void statusBarItem_ErrorLabel_DoubleClick(object sender, EventArgs e) {
-			MainList_ScrollToGroup("Error");
+			MainList_ScrollToGroup(ResultGroup.Error);
 			listView1.Focus();
 		}
 
 		private void statusBarItem_DoneLabel_DoubleClick(object sender, EventArgs e) {
-			MainList_ScrollToGroup("Done");
+			MainList_ScrollToGroup(ResultGroup.Done);
 			listView1.Focus();
 		}
 
@@ -489,7 +489,7 @@ namespace YakitoriAudioConverter {
 			mainMenuItem_Edit_DeleteRows.Enabled = listView1.SelectedItems.Count > 0;
 			// Looked up by group name; this relies on MainList_Init having created every
 			// ResultGroup group, "Done" included.
-			mainMenuItem_Edit_DeleteDoneRows.Enabled = listView1.Groups["Done"].Items.Count > 0;
+			mainMenuItem_Edit_DeleteDoneRows.Enabled = listView1.Groups[ResultGroup.Done].Items.Count > 0;
 			mainMenuItem_Edit_ClearFileList.Enabled = listView1.Items.Count > 0;
 			mainMenuItem_Edit_SelectAllRows.Enabled = listView1.Items.Count > 0;
 		}
@@ -784,9 +784,7 @@ namespace YakitoriAudioConverter {
 		}
 
 		private void DisplayTitle() {
-			const string version = "1.4";
-
-			string title = "Yakitori Audio Converter " + version;
+			string title = AppConst.AppFullName + " " + AppConst.AppVersion;
 
 			this.Text = title;
 		}
@@ -811,10 +809,10 @@ namespace YakitoriAudioConverter {
 			statusBarItem_Total.Text  = listView1.Items.Count.ToString("#,0");
 			// Queued is the number of checked rows, not the size of a group.
 			statusBarItem_Queued.Text = listView1.CheckedItems.Count.ToString("#,0");
-			statusBarItem_Dequeued.Text = listView1.Groups["Dequeued"].Items.Count.ToString("#,0");
-			statusBarItem_Skipped.Text = listView1.Groups["Skipped"].Items.Count.ToString("#,0");
-			statusBarItem_Error.Text = listView1.Groups["Error"].Items.Count.ToString("#,0");
-			statusBarItem_Done.Text = listView1.Groups["Done"].Items.Count.ToString("#,0");
+			statusBarItem_Dequeued.Text = listView1.Groups[ResultGroup.Dequeued].Items.Count.ToString("#,0");
+			statusBarItem_Skipped.Text = listView1.Groups[ResultGroup.Skipped].Items.Count.ToString("#,0");
+			statusBarItem_Error.Text = listView1.Groups[ResultGroup.Error].Items.Count.ToString("#,0");
+			statusBarItem_Done.Text = listView1.Groups[ResultGroup.Done].Items.Count.ToString("#,0");
 
 			AppOptions.optionForm.UpdateUIStatus();
 
@@ -899,9 +897,9 @@ namespace YakitoriAudioConverter {
 			try {
 				//xWMAEncode.exeの有無チェック
 				Dictionary<string, bool> checkExes = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
-				checkExes.Add("xWMAEncode.exe", false);
-				checkExes.Add("lame.exe", false);
-				checkExes.Add("ffmpeg.exe", false);
+				checkExes.Add(AppConst.xwmaEncodeExe, false);
+				checkExes.Add(AppConst.lameExe, false);
+				checkExes.Add(AppConst.ffmpegExe, false);
 
 				foreach(AudConvModuleConfig moduleConfig in AppOptions.convConfig.ModuleConfigs.Values) {
 					// Each executable is logged once even when several modules use it. Built-in
@@ -916,13 +914,13 @@ namespace YakitoriAudioConverter {
 					}
 				}
 
-				AppOptions.xwmaEncodeEnabled = checkExes["xWMAEncode.exe"];
-				AppOptions.lameEnabled = checkExes["lame.exe"];
-				AppOptions.ffmpegEnabled = checkExes["ffmpeg.exe"];
+				AppOptions.xwmaEncodeEnabled = checkExes[AppConst.xwmaEncodeExe];
+				AppOptions.lameEnabled = checkExes[AppConst.lameExe];
+				AppOptions.ffmpegEnabled = checkExes[AppConst.ffmpegExe];
 				// The PS3/PS4 tool names are not seeded into checkExes, so these lookups fall back
 				// to false.
-				AppOptions.at3toolEnabled = checkExes.ContainsKey("PS3_at3tool.exe") ? checkExes["PS3_at3tool.exe"] : false;
-				AppOptions.at9toolEnabled = checkExes.ContainsKey("PS4_at9tool.exe") ? checkExes["PS4_at9tool.exe"] : false;
+				AppOptions.at3toolEnabled = checkExes.ContainsKey(AppConst.at3toolExe) ? checkExes[AppConst.at3toolExe] : false;
+				AppOptions.at9toolEnabled = checkExes.ContainsKey(AppConst.at9toolExe) ? checkExes[AppConst.at9toolExe] : false;
 
 				LogFormat(Trns.GetFormat("$Msg.TempFolderIs,Temporary folder : {0}", AppOptions.tempFolder) + "\n");
 				LogFormat(Trns.GetFormat("$Msg.ProcessorCountIs,Number of processors : {0}", Environment.ProcessorCount) + "\n");
@@ -940,8 +938,8 @@ namespace YakitoriAudioConverter {
 
 				string notFoundExes = "";
 				// When ffmpeg is present, lame is left out of the not-found warning.
-				if(checkExes["ffmpeg.exe"]) {
-					checkExes["lame.exe"] = true;
+				if(checkExes[AppConst.ffmpegExe]) {
+					checkExes[AppConst.lameExe] = true;
 				}
 				foreach(string name in checkExes.Keys.Where(item => !checkExes[item])) {
 					if(notFoundExes.Length > 0) {
@@ -1057,8 +1055,8 @@ namespace YakitoriAudioConverter {
 					m_listView1_Locker.BeginLock();
 					foreach(ResultItem resultItem in checkedItems) {
 						resultItem.ViewItem.Checked = resultItem.Checked;
-						resultItem.ViewItem.SubItems["Status"].Text = resultItem.DisplayStatus;
-						resultItem.ViewItem.SubItems["Status"].ForeColor = resultItem.StatusColor;
+						resultItem.ViewItem.SubItems[ColumnConst.Status].Text = resultItem.DisplayStatus;
+						resultItem.ViewItem.SubItems[ColumnConst.Status].ForeColor = resultItem.StatusColor;
 						resultItem.ViewItem.ToolTipText = resultItem.LogMsg;
 						resultItem.ViewItem.Group = listView1.Groups[resultItem.Group];
 						if(resultItem.Status == ResultStatus.Done) {
@@ -1465,9 +1463,9 @@ namespace YakitoriAudioConverter {
 				if(hitInfo.Item != null && hitInfo.SubItem != null && hitInfo.Location.HasFlag(ListViewHitTestLocations.Label)) {
 					int columnIndex = hitInfo.Item.SubItems.IndexOf(hitInfo.SubItem);
 					ResultItem resultItem = (ResultItem) hitInfo.Item.Tag;
-					// Column 2 is the status column; a double-click there on a converted row opens
-					// the output instead of the source.
-					if(columnIndex == 2 && resultItem.Status == ResultStatus.Done) {
+					// A double-click on the status column of a converted row opens the output
+					// instead of the source.
+					if(columnIndex == ColumnConst.StatusIndex && resultItem.Status == ResultStatus.Done) {
 						MainList_OpenOutputFile(resultItem);
 					} else {
 						MainList_OpenFile(resultItem);
@@ -1533,7 +1531,7 @@ namespace YakitoriAudioConverter {
 			listMenuItem_OpenOutputFolder.Visible = hasItem;
 			listMenuItem_Separator2.Visible = hasItem;
 			listMenuItem_DeleteRows.Enabled = listView1.SelectedItems.Count > 0;
-			listMenuItem_DeleteDoneRows.Enabled = listView1.Groups["Done"].Items.Count > 0;
+			listMenuItem_DeleteDoneRows.Enabled = listView1.Groups[ResultGroup.Done].Items.Count > 0;
 			listMenuItem_ClearFileList.Enabled = listView1.Items.Count > 0;
 			listMenuItem_SelectAllRows.Enabled = listView1.Items.Count > 0;
 			listMenuItem_Separator3.Visible = hasItem;
@@ -1744,13 +1742,14 @@ namespace YakitoriAudioConverter {
 			int columnIndex = lvItem.SubItems.IndexOf(hitInfo.SubItem);
 			ResultItem resultItem = (ResultItem) lvItem.Tag;
 			string tipText = "";
-			// Tooltip by column: 0 shows the full name, which may be shortened by ellipsis; 2
-			// shows the conversion log; 3 shows the lip-file note. Other columns show none.
-			if(columnIndex == 0) {
+			// Tooltip by column: the file column shows the full name, which may be shortened by
+			// ellipsis; status shows the conversion log; HasLip shows the lip-file note. Other
+			// columns show none.
+			if(columnIndex == ColumnConst.FileIndex) {
 				tipText = hitInfo.SubItem.Text;
-			} else if(columnIndex == 3) {
+			} else if(columnIndex == ColumnConst.HasLipIndex) {
 				tipText = resultItem.TipHasLip;
-			} else if(columnIndex == 2) {
+			} else if(columnIndex == ColumnConst.StatusIndex) {
 				tipText = resultItem.LogMsg;
 			}
 
@@ -1868,7 +1867,7 @@ namespace YakitoriAudioConverter {
 					// RemoveAll's predicate also removes the dictionary entry and the row, so all
 					// three collections drop the same items in one pass.
 					m_resultList.RemoveAll(item => {
-						if(item.Group == "Done") {
+						if(item.Group == ResultGroup.Done) {
 							m_resultDict.Remove(item.DisplayName);
 							listView1.Items.Remove(item.ViewItem);
 							return true;
@@ -2343,13 +2342,13 @@ namespace YakitoriAudioConverter {
 			lvItem.Tag = resultItem;
 			lvItem.Checked = resultItem.Checked;
 			lvItem.ForeColor = resultItem.FileNameColor;
-			lvItem.SubItems.Add(resultItem.DisplayFileType).Name = "FileType";
-			lvItem.SubItems.Add(resultItem.DisplayStatus).Name = "Status";
+			lvItem.SubItems.Add(resultItem.DisplayFileType).Name = ColumnConst.FileType;
+			lvItem.SubItems.Add(resultItem.DisplayStatus).Name = ColumnConst.Status;
 			ListViewItem.ListViewSubItem lipSubItem = lvItem.SubItems.Add(resultItem.DisplayHasLip);
-			lipSubItem.Name = "HasLip";
+			lipSubItem.Name = ColumnConst.HasLip;
 			lipSubItem.ForeColor = resultItem.HasLipColor;
-			lvItem.SubItems.Add(resultItem.DisplayFileTime).Name = "Time";
-			lvItem.SubItems.Add(resultItem.DisplayFileSize).Name = "Size";
+			lvItem.SubItems.Add(resultItem.DisplayFileTime).Name = ColumnConst.Time;
+			lvItem.SubItems.Add(resultItem.DisplayFileSize).Name = ColumnConst.Size;
 			// Groups are looked up by name, so ResultItem.Group must return one of the names
 			// created in MainList_Init.
 			lvItem.Group = listView1.Groups[resultItem.Group];
