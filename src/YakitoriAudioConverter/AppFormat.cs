@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 
 using AlbeTix.Misc;
 
@@ -110,8 +109,6 @@ namespace YakitoriAudioConverter
         //各リソースの用意
         public static void Initialize()
         {
-            var a = Assembly.GetExecutingAssembly();
-
             //ツールバーイメージを用意
             ToolBmp_FileOpen = Properties.Resources.imageFileOpen16;
             // The top-left pixel is taken as the background colour and made transparent. Each
