@@ -87,7 +87,7 @@ namespace YakitoriAudioConverter {
 		/// m_resultList and the ListView rows: MainList_AddItem, MainList_RemoveItem,
 		/// MainList_DeleteDoneRows and MainList_Clear all update it together.
 		/// </summary>
-		public HashSet<string> m_resultDict = new HashSet<string>(StringComparer.OrdinalIgnoreCase);     //Distinct for Directory
+		public HashSet<string> m_resultNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);     //Distinct for Directory
 		/// <summary>
 		/// Maps a help menu Tag ("exe|args") to the temp text file holding that command's output,
 		/// so each external command runs at most once per session.
@@ -289,17 +289,17 @@ namespace YakitoriAudioConverter {
 			}
 
 			//ファイルリストを取得
-			bool syutoku = false;
+			bool hasAcceptableFile = false;
 			List<string> droppedFiles = new List<string>((string[])e.Data.GetData(DataFormats.FileDrop, false));
 			foreach(string droppedFile in droppedFiles) {
 				if(Directory.Exists(droppedFile)) {
-					syutoku = true;
+					hasAcceptableFile = true;
 					break;
 				}
 
 				string ext = Path.GetExtension(droppedFile);
 				if(AppOptions.inputType.ContainsAny(ext)) {
-					syutoku = true;
+					hasAcceptableFile = true;
 					break;
 				}
 
@@ -313,20 +313,20 @@ namespace YakitoriAudioConverter {
 						foreach(TesBsaFileInfo bsaFileInfo in bsaReader.GetFileInfoList("*.*")) {
 							string fileExt = Path.GetExtension(bsaFileInfo.FileName);
 							if(AppOptions.inputType.ContainsAny(fileExt)) {
-								syutoku = true;
+								hasAcceptableFile = true;
 								break;
 							}
 						}
 					} catch(Exception) {
 					}
 				}
-				if(syutoku) {
+				if(hasAcceptableFile) {
 					break;
 				}
 			}
 
 			//有効かどうかを判別して、有効でない時はエフェクトを一切表示しないようにする。
-			if(syutoku) {
+			if(hasAcceptableFile) {
 				UpdateUIStatus("$Msg.HintDropFiles,Dropped file will be added.", false);
 				e.Effect = DragDropEffects.Copy;
 			} else {
@@ -1864,11 +1864,11 @@ namespace YakitoriAudioConverter {
 					m_listView1_Locker.BeginLock();
 					listView1.BeginUpdate();
 					listView1.ListViewItemSorter = null;
-					// RemoveAll's predicate also removes the dictionary entry and the row, so all
+					// RemoveAll's predicate also removes the name entry and the row, so all
 					// three collections drop the same items in one pass.
 					m_resultList.RemoveAll(item => {
 						if(item.Group == ResultGroup.Done) {
-							m_resultDict.Remove(item.DisplayName);
+							m_resultNames.Remove(item.DisplayName);
 							listView1.Items.Remove(item.ViewItem);
 							return true;
 						}
@@ -1905,7 +1905,7 @@ namespace YakitoriAudioConverter {
 				listView1.BeginUpdate();
 				listView1.ListViewItemSorter = null;
 				listView1.Items.Clear();
-				m_resultDict.Clear();
+				m_resultNames.Clear();
 				m_resultList.Clear();
 			} catch(Exception ex) {
 				LogErrExpWrite(ex);
@@ -2329,7 +2329,7 @@ namespace YakitoriAudioConverter {
 		/// m_mainList_AddedCount.
 		/// </summary>
 		private void MainList_AddItem(ResultItem resultItem) {
-			if(m_resultDict.Contains(resultItem.DisplayName)) {
+			if(m_resultNames.Contains(resultItem.DisplayName)) {
 				return;
 			}
 
@@ -2354,12 +2354,12 @@ namespace YakitoriAudioConverter {
 			lvItem.Group = listView1.Groups[resultItem.Group];
 
 			resultItem.ViewItem = listView1.Items.Add(lvItem);
-			m_resultDict.Add(resultItem.DisplayName);
+			m_resultNames.Add(resultItem.DisplayName);
 			m_mainList_AddedCount++;
 		}
 
 		private void MainList_RemoveItem(ResultItem resultItem) {
-			m_resultDict.Remove(resultItem.DisplayName);
+			m_resultNames.Remove(resultItem.DisplayName);
 			m_resultList.Remove(resultItem);
 			listView1.Items.Remove(resultItem.ViewItem);
 		}
